@@ -91,11 +91,11 @@ public class PlayerMovement : MonoBehaviour
     private void MovePlayer(float x, float z)
     {
         Vector3 direction = transform.right * x + transform.forward * z;
-        // Vertical speed replaces the y part here, so it is smoothed and multiplied by moveSpeed
-        // along with horizontal input; jumpForce 30 gives 360 units per second at full smoothing.
-        direction.y = verticalSpeed;
+        // Only the horizontal input is smoothed and multiplied by moveSpeed; vertical speed is
+        // added after it, in units per second.
+        direction.y = 0f;
         // Lerp smooths starting and stopping as well as changes of direction.
         moveVector = Vector3.Lerp(moveVector, direction, (moveSmooth * Time.deltaTime));
-        controller.Move((moveVector * moveSpeed) * Time.deltaTime);
+        controller.Move((moveVector * moveSpeed + Vector3.up * verticalSpeed) * Time.deltaTime);
     }
 }

@@ -76,7 +76,7 @@ public class PlayerTests : IDisposable
         Example.Play(60);
         Assert.True(controller.isGrounded);
         Example.Play(1, jump: true);
-        Assert.True(player.transform.position.y > 0.5f);
+        Assert.Equal(0.5f, player.transform.position.y, 0.01f);
         // Space in every frame in the air, which would keep a player that jumps there up.
         for (int frame = 0; frame < 1200 && !controller.isGrounded; frame++)
         {
