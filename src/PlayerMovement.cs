@@ -34,9 +34,7 @@ public class PlayerMovement : MonoBehaviour
     {
         Debug.Log(controller.isGrounded);
         CheckForGround();
-        float tempX = playerInput.GetInputKeyboardX();
-        float tempZ = playerInput.GetInputKeyboardZ();
-        MovePlayer(tempX, tempZ);
+        MovePlayer(playerInput.GetInputKeyboardX(), playerInput.GetInputKeyboardZ());
     }
 
     private void CheckForGround()
@@ -69,14 +67,12 @@ public class PlayerMovement : MonoBehaviour
         // ground.
         if (Physics.Raycast(transform.position, -Vector3.up, out rHit))
         {
-            Transform hitTransform = rHit.transform;
-            string tag = hitTransform.tag;
+            string tag = rHit.transform.tag;
             Debug.Log("player is above " + tag);
             if(tag == "Ground")
             {
                 Debug.Log("Player is on ground");
-                float yPos = rHit.point.y;
-                Debug.Log("ground Y position is " + yPos);
+                Debug.Log("ground Y position is " + rHit.point.y);
                 verticalSpeed = 0.0f;
                 // Snaps the tagged player object to the hit point and clears vertical speed, so no
                 // fall carries over.
