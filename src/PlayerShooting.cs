@@ -5,7 +5,7 @@ public class PlayerShooting : MonoBehaviour
     public GameObject spawnPosition;
     public float shotVelocity;
     public float shotDelay;
-    private GameObject projectileLoader;
+    private GameObject projectilePrefab;
     private GameObject projectile;
     private Rigidbody rb;
     private Vector3 shotDirection;
@@ -16,7 +16,7 @@ public class PlayerShooting : MonoBehaviour
     void Start()
     {
         shotDirection = spawnPosition.transform.forward;
-        projectileLoader = Resources.Load<GameObject>("Prefabs/projectile");
+        projectilePrefab = Resources.Load<GameObject>("Prefabs/projectile");
         canShoot = true;
         timer = 0.0f;
     }
@@ -51,7 +51,7 @@ public class PlayerShooting : MonoBehaviour
         // Reads the direction again on every shot so the projectile follows the current aim, not
         // the aim at Start.
         GetShotDirection();
-        projectile = Instantiate(projectileLoader, spawnPosition.transform.position, 
+        projectile = Instantiate(projectilePrefab, spawnPosition.transform.position, 
             Quaternion.identity);
         rb = projectile.GetComponent<Rigidbody>();
         rb.velocity = shotDirection * shotVelocity;
